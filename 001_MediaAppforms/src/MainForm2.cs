@@ -464,8 +464,8 @@ namespace MediaApp.forms
             }
 
             // The name manager is first set up for pictures. setLabelStudyName sets it up again
-            // for documents straight after.
-            FileNameManager.Init(MyApp.studienName, MyApp.AAID, MyApp.isAA, MediaType.Pictures);
+            // for audio straight after.
+            FileNameManager.Init(MyApp.studienName, MyApp.AAID, MyApp.isAA, MediaType.Picture);
 
             setLabelStudyName();
 
@@ -560,7 +560,7 @@ namespace MediaApp.forms
         {
             // The name manager is set up again whenever the study changes, and all shown paths and
             // the snapshot are cleared.
-            FileNameManager.Init(MyApp.studienName, MyApp.AAID, MyApp.isAA, MediaType.Documents);
+            FileNameManager.Init(MyApp.studienName, MyApp.AAID, MyApp.isAA, MediaType.Audio);
             lblStudyName.Text = MyApp.studienAnzeigeName;
             setLblAA();
             lblAudioPath.Text = audioFilePath = "";
@@ -1074,7 +1074,7 @@ namespace MediaApp.forms
                 StudyEnvironmentManager.addMediaFile(pathToDocsDir,
                     StudyEnvironmentManager.fetchFilename(Path.GetFileName(audioFilePath)),
                     int.Parse(MyApp.AAID),
-                    int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Documents);
+                    int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Audio);
                 isRecording = false;
                 if (MyApp.isAA)
                 {
@@ -1146,7 +1146,7 @@ namespace MediaApp.forms
                 StudyEnvironmentManager.addMediaFile(pathToDocsDir,
                     StudyEnvironmentManager.fetchFilename(Path.GetFileName(audioFilePath)),
                     int.Parse(MyApp.AAID),
-                    int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Documents);
+                    int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Audio);
                 isRecording = false;
                 ongoingAudioRecording = false;
                 if (MyApp.isAA)
@@ -1165,8 +1165,8 @@ namespace MediaApp.forms
         private void createAndSetNewAudioFilePath()
         {
             // The audio file goes into the documents directory under the next name FileNameManager
-            // gives for Documents.
-            audioFilePath = pathToDocsDir + FileNameManager.NextName(MediaType.Documents);
+            // gives for Audio.
+            audioFilePath = pathToDocsDir + FileNameManager.NextName(MediaType.Audio);
             lblAudioPath.Text = audioFilePath;
             lblAudioPath.LinkVisited = false;
         }
@@ -1258,7 +1258,7 @@ namespace MediaApp.forms
                     // removed and the host notified only when the registry delete reports success.
                     File.Delete(audioFilePath);
                     if (StudyEnvironmentManager.deleteMediaFile(filename, int.Parse(MyApp.AAID),
-                        int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Documents))
+                        int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Audio))
                     {
                         mediaFilesNames.Remove(filename);
                         sendInfoToA5PC(false);
@@ -1567,7 +1567,7 @@ namespace MediaApp.forms
             StudyEnvironmentManager.addMediaFile(pathToPicsDir
                 , StudyEnvironmentManager.fetchFilename(Path.GetFileName(pictureFilePath))
                 , int.Parse(MyApp.AAID)
-                , int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Pictures);
+                , int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Picture);
             if (MyApp.isAA)
             {
                 sendInfoToA5PC(false);
@@ -1584,7 +1584,7 @@ namespace MediaApp.forms
                     // Here the registry entry is removed first. The file is deleted only when that
                     // succeeds.
                     if (StudyEnvironmentManager.deleteMediaFile(Path.GetFileName(pictureFilePath),
-                        int.Parse(MyApp.AAID), int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Pictures))
+                        int.Parse(MyApp.AAID), int.Parse(MyApp.AARef), MyApp.isAA, MediaType.Picture))
                     {
                         lblPicturePath.Text = "";
                         File.Delete(pictureFilePath);
@@ -1616,8 +1616,8 @@ namespace MediaApp.forms
         private void createAndSetNewPictureFilePath()
         {
             // The snapshot goes into the pictures directory under the next name FileNameManager
-            // gives for Pictures.
-            pictureFilePath = pathToPicsDir + FileNameManager.NextName(MediaType.Pictures);
+            // gives for Picture.
+            pictureFilePath = pathToPicsDir + FileNameManager.NextName(MediaType.Picture);
             lblPicturePath.LinkVisited = false;
             lblPicturePath.Text = pictureFilePath;
             pbSnapShot.Image = null;
@@ -2370,8 +2370,8 @@ namespace MediaApp.forms
 
         private void timer_Tick(object sender, EventArgs e)
         {
-            var driveInfo = new DriveInfo("C:");
-            // Free space on drive C is computed in units of 10^6 bytes.
+            var driveInfo = new DriveInfo(Path.GetPathRoot(pathToDocsDir));
+            // Free space on the documents drive is computed in units of 10^6 bytes.
             var driveFreespace = driveInfo.AvailableFreeSpace / 1000000;
 
             videoLengthInSec++;
@@ -2606,9 +2606,9 @@ namespace MediaApp.forms
                     // The extension decides the media type for the registry delete. Any other
                     // extension leaves the type null, so nothing is deleted.
                     if (fileExtension.EndsWith(".jpg") || fileExtension.EndsWith(".png"))
-                        mediaType = MediaType.Pictures;
+                        mediaType = MediaType.Picture;
                     else if (fileExtension.EndsWith(".mp3") || fileExtension.EndsWith(".wav"))
-                        mediaType = MediaType.Documents;
+                        mediaType = MediaType.Audio;
                     else if (fileExtension.EndsWith(".mp4") || fileExtension.EndsWith(".avi"))
                         mediaType = MediaType.Video;
 
