@@ -292,7 +292,9 @@ namespace bravaRen
         {
             bool result = false;
 
-            AttachmentKey newKey = new AttachmentKey(getType(isAA, mediaType), AANumber, 1, -1);
+            // Study keys (Bild, Doc) carry ID 1, as AttachmentKey parses them; only section keys
+            // carry the section number.
+            AttachmentKey newKey = new AttachmentKey(getType(isAA, mediaType), isAA ? AANumber : 1, 1, -1);
 
             // Takes the first free index from 1 to 2000. If all are taken, nothing is added and
             // result stays false.

@@ -60,6 +60,13 @@ namespace MediaApp.Tests
             typeof(MainForm2).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null,
                 Array.ConvertAll(args, a => a.GetType()), null).Invoke(Form, args);
 
+        /// <summary>A click as the user makes it, for controls without PerformClick.</summary>
+        public static void Click(Control control) =>
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+
+        public static System.Configuration.ApplicationSettingsBase Settings =>
+            (System.Configuration.ApplicationSettingsBase)typeof(MainForm2).Assembly.GetType("MediaApp.Properties.Settings").GetProperty("Default").GetValue(null);
+
         public static void Pump(int milliseconds)
         {
             var clock = Stopwatch.StartNew();

@@ -137,13 +137,14 @@ namespace MediaApp.Tests
         {
             StudyEnvironmentManager.Init(new Dictionary<string, string> { { "Bild-B0001", "old.jpg?1?" }, { "Bild-B0003", "other.jpg?1?" } });
 
-            Assert.True(StudyEnvironmentManager.addMediaFile(folder, NewFile("new.jpg"), 1, 21, false, MediaType.Picture));
-            Assert.True(StudyEnvironmentManager.addMediaFile(folder, NewFile("rec.wav"), 1, 21, false, MediaType.Audio));
+            Assert.True(StudyEnvironmentManager.addMediaFile(folder, NewFile("new.jpg"), 3, 21, false, MediaType.Picture));
+            Assert.True(StudyEnvironmentManager.addMediaFile(folder, NewFile("rec.wav"), 3, 21, false, MediaType.Audio));
 
             Assert.Equal("new.jpg?5?", StudyEnvironmentManager.attachmentsPairs[new AttachmentKey("Bild-B0002")]);
             Assert.Equal("Photo from a6 Windows", StudyEnvironmentManager.otherPairs["Bild-T0002"]);
             Assert.Equal("rec.wav?5?", StudyEnvironmentManager.attachmentsPairs[new AttachmentKey("Doc-D0001")]);
             Assert.Equal("Audio from a6 Windows", StudyEnvironmentManager.otherPairs["Doc-T0001"]);
+            Assert.Equal("old.jpg?1?", StudyEnvironmentManager.getEnv()["Bild-B0001"]);
             Assert.Throws<FileNotFoundException>(() => StudyEnvironmentManager.addMediaFile(folder, "missing.jpg", 1, 21, false, MediaType.Picture));
         }
 
