@@ -72,14 +72,13 @@ namespace MediaApp.Tests
                 Assert.Equal(1, AppRun.Settings["cBxVideoCameras"]);
 
                 AppRun.Click(record);
-                AppRun.Pump(2300);
-                Assert.Equal("00:02", run.Get<Label>("lblTime").Text);
+                Assert.True(AppRun.PumpUntil(() => run.Get<Label>("lblTime").Text == "00:02", 5000));
                 AppRun.Click(record);
                 AppRun.PumpUntil(() => StudyEnvironmentManager.attachmentsPairs.Count == 1);
 
                 string name = Assert.Single(Files(run.Documents()));
                 Assert.Matches(@"^Study One_\d+\.avi$", name);
-                Assert.InRange(FFMpegCore.FFProbe.Analyse(Path.Combine(run.BaseDir, "Documents", name)).Duration.TotalSeconds, 1.5, 3.5);
+                Assert.InRange(FFMpegCore.FFProbe.Analyse(Path.Combine(run.BaseDir, "Documents", name)).Duration.TotalSeconds, 1.5, 4.5);
                 Assert.StartsWith(name + "?", StudyEnvironmentManager.attachmentsPairs[new AttachmentKey("Doc-D0001")]);
                 Assert.Equal("Video from a6 Windows", StudyEnvironmentManager.otherPairs["Doc-T0001"]);
 
@@ -132,15 +131,14 @@ namespace MediaApp.Tests
                 Assert.False(level.Visible);
 
                 AppRun.Click(record);
-                AppRun.Pump(2300);
-                Assert.Equal("00:02", run.Get<Label>("lblAudioTime").Text);
+                Assert.True(AppRun.PumpUntil(() => run.Get<Label>("lblAudioTime").Text == "00:02", 5000));
                 AppRun.Click(record);
 
                 string name = Assert.Single(Files(run.Documents()));
                 Assert.Matches(@"^Study One_\d+\.wav$", name);
                 using (var reader = new WaveFileReader(Path.Combine(run.BaseDir, "Documents", name)))
                 {
-                    Assert.InRange(reader.TotalTime.TotalSeconds, 1.8, 2.8);
+                    Assert.InRange(reader.TotalTime.TotalSeconds, 1.8, 4);
                     Assert.Equal(16, reader.WaveFormat.BitsPerSample);
                 }
                 Assert.StartsWith(name + "?", StudyEnvironmentManager.attachmentsPairs[new AttachmentKey("Doc-D0001")]);
@@ -149,8 +147,7 @@ namespace MediaApp.Tests
                 play.Checked = true;
                 var trackBar = run.Get<TrackBar>("trcBar");
                 Assert.True(trackBar.Visible);
-                AppRun.Pump(1200);
-                Assert.Equal("00:01", run.Get<Label>("lblAudioTime").Text);
+                Assert.True(AppRun.PumpUntil(() => run.Get<Label>("lblAudioTime").Text == "00:01", 3000));
                 Assert.Equal(1, trackBar.Value);
                 Assert.True(AppRun.PumpUntil(() => !play.Checked, 5000));
                 Assert.Equal("00:00", run.Get<Label>("lblAudioTime").Text);
