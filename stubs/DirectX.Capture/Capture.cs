@@ -112,8 +112,8 @@ namespace DirectX.Capture
         {
             if (recorder != null)
                 return;
-            string video = VideoDevice == null ? "" : $"-re -f lavfi -i testsrc=size={FrameSize.Width}x{FrameSize.Height}:rate={FrameRate} ";
-            string audio = AudioDevice == null ? "" : $"-re -f lavfi -i sine=frequency={440 + 110 * AudioDevice.Number}:sample_rate=44100 ";
+            string video = VideoDevice == null ? "" : $"-re -f lavfi -i {VideoDevice.Source}=size={FrameSize.Width}x{FrameSize.Height}:rate={FrameRate} ";
+            string audio = AudioDevice == null ? "" : $"-re -f lavfi -i {AudioDevice.Source}=frequency={440 + 110 * AudioDevice.Number}:sample_rate=44100 ";
             string codec = $"-c:v {VideoCompressor?.Source ?? "rawvideo"} -q:v 4 -c:a pcm_s16le";
             recorder = Process.Start(new ProcessStartInfo("ffmpeg", $"-hide_banner -loglevel error -y {video}{audio}{codec} \"{StandIn.ToolPath(Filename)}\"")
             {
