@@ -181,6 +181,9 @@ namespace MediaApp.forms
             // Resetting to −1 makes the later setView always change the index. That raises
             // SelectedIndexChanged, which prepares the start page even when it is page 0, the
             // designer default.
+            // Mono's TabControl leaves the deselected page shown, so all pages are hidden here and
+            // setView shows only the start page.
+            TabPages.ForEach(page => page.Hide());
             tabControl1.SelectedIndex = -1;
             InitializeMediaApp();
         }

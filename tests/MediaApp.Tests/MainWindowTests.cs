@@ -20,7 +20,9 @@ namespace MediaApp.Tests
             using (var run = new AppRun(view, language: language))
             {
                 Assert.True(run.Form.Visible);
-                Assert.Equal(page, run.Get<TabControl>("tabControl1").SelectedIndex);
+                var tabs = run.Get<TabControl>("tabControl1");
+                Assert.Equal(page, tabs.SelectedIndex);
+                Assert.Equal(new[] { tabs.TabPages[page] }, tabs.TabPages.Cast<TabPage>().Where(p => p.Visible));
                 Assert.Equal("Shown Name", run.Get<Label>("lblStudyName").Text);
                 Assert.Equal(photo, run.Get<Button>("btnFoto").Text);
                 Assert.Equal(list, run.Get<Button>("btnList").Text);
