@@ -67,15 +67,7 @@ namespace MediaApp.Tests
         public static System.Configuration.ApplicationSettingsBase Settings =>
             (System.Configuration.ApplicationSettingsBase)typeof(MainForm2).Assembly.GetType("MediaApp.Properties.Settings").GetProperty("Default").GetValue(null);
 
-        public static void Pump(int milliseconds)
-        {
-            var clock = Stopwatch.StartNew();
-            while (clock.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
+        public static void Pump(int milliseconds) => PumpUntil(() => false, milliseconds);
 
         public static bool PumpUntil(Func<bool> done, int timeoutMilliseconds = 10000)
         {
