@@ -196,7 +196,8 @@ namespace bravaRen
         }
 
         /// <summary>
-        /// The raise is delayed 800 ms by a one-shot timer, and each call creates a new timer.
+        /// The raise is delayed 800 ms by a one-shot timer, and each call creates a new timer that
+        /// is disposed after its tick.
         /// </summary>
         private void BringToTop()
         {
@@ -221,7 +222,7 @@ namespace bravaRen
                 BringToFront();
                 TopMost = false;
             }
-            timerBringToTop.Stop();
+            ((Timer)sender).Dispose();
         }
 
         public virtual void handleNewHW(Message m) { }

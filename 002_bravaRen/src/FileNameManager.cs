@@ -16,12 +16,13 @@ namespace bravaRen
         private static string vidExt = ".avi";
         private static string audExt = ".wav";
         private static bool isAA = false;
+        private static long lastTimeStamp = 0;
 
         public static string CurrentName { get { return fileName; } }
 
         /// <summary>
         /// Milliseconds since the fixed UTC epoch below. Names differ only by this value and the
-        /// extension.
+        /// extension, so NextName never hands out the same value twice.
         /// </summary>
         private static long TimeStamp
         {
@@ -72,7 +73,8 @@ namespace bravaRen
 
             } 
 
-            fileName = studienName + (isAA ? "_" + AANr : "") + "_" + TimeStamp + ext;
+            lastTimeStamp = Math.Max(TimeStamp, lastTimeStamp + 1);
+            fileName = studienName + (isAA ? "_" + AANr : "") + "_" + lastTimeStamp + ext;
             return fileName;
         }
 

@@ -19,10 +19,12 @@ namespace bravaRen
             this.Appearance = Appearance.Button;
             this.AutoSize = false;
 
-            GraphicsPath grPath = new GraphicsPath();
-            grPath.AddEllipse(0, 0, this.ClientSize.Width, this.ClientSize.Height);
+            using (GraphicsPath grPath = new GraphicsPath())
+            {
+                grPath.AddEllipse(0, 0, this.ClientSize.Width, this.ClientSize.Height);
 
-            this.Region = new System.Drawing.Region(grPath);
+                this.Region = new System.Drawing.Region(grPath);
+            }
             base.OnPaint(pevent);
         }
 

@@ -86,9 +86,9 @@ namespace bravaRen
                 foreach (var kvp in kvPairs)
                 {
                     if (string.IsNullOrWhiteSpace(kvp)) continue;
-                    // Splitting on every '=' means any pair whose value contains '=' has more than
-                    // two parts and is dropped. For a repeated key the last value wins.
-                    var parts = kvp.Split('=');
+                    // The limit of 2 keeps any '=' inside the value, as the file parser does. For a
+                    // repeated key the last value wins.
+                    var parts = kvp.Split(new[] { '=' }, 2);
                     if (parts.Length == 2)
                     {
                         var key = parts[0].Trim();
@@ -253,7 +253,10 @@ namespace bravaRen
                 {
                     if (attachmentsPairs.ContainsKey(key))
                     {
-                        string fileName = attachmentsPairs[key];
+                        // The stored value is the bare name with its size suffix; the file lies
+                        // in the folder of its media type.
+                        string fileName = Path.Combine(mediaType == MediaType.Picture ? MyApp.pathToPicsDir : MyApp.pathToDocsDir,
+                            fetchFilename(attachmentsPairs[key]));
                         attachmentsPairs.Remove(key);
                         result = true;
                         if (File.Exists(fileName))
@@ -549,8 +552,7 @@ namespace bravaRen
 
                 if (!string.IsNullOrWhiteSpace(strSource))
                 {
-                    // The search for '?' starts at index 4.
-                    int firstQuestionMarkIndex = strSource.IndexOf('?', 4);
+                    int firstQuestionMarkIndex = strSource.IndexOf('?');
                     return strSource.Substring(0, firstQuestionMarkIndex);
                 }
                 else

@@ -89,6 +89,24 @@ namespace MediaApp.Tests
         }
 
         [Fact]
+        public void ActivateSentTwiceRestoresTheMinimizedWindowOnlyOnce()
+        {
+            using (var run = new AppRun("List"))
+            {
+                run.Form.WindowState = FormWindowState.Minimized;
+                Send(run.Form, "ACTIVATE;", 0);
+                Send(run.Form, "ACTIVATE;", 0);
+                Assert.True(AppRun.PumpUntil(() => run.Form.WindowState == FormWindowState.Normal, 3000));
+
+                AppRun.Pump(900);
+                run.Form.WindowState = FormWindowState.Minimized;
+                AppRun.Pump(2000);
+
+                Assert.Equal(FormWindowState.Minimized, run.Form.WindowState);
+            }
+        }
+
+        [Fact]
         public void CloseMediaAppClosesUnlessRecordingAndTellsTheHost()
         {
             using (var run = new AppRun("List"))

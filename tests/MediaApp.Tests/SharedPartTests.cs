@@ -123,12 +123,13 @@ namespace MediaApp.Tests
         }
 
         [Fact]
-        public void ParseEnvBytesDropsValuesWithEqualsAndLetsTheLastWin()
+        public void ParseEnvBytesKeepsEqualsInValuesAndLetsTheLastWin()
         {
             var dict = StudyEnvironmentManager.ParseEnvBytes(Encoding.UTF8.GetBytes("a=1;b=2=3;; c = 4 ;a=5;"));
 
-            Assert.Equal(2, dict.Count);
+            Assert.Equal(3, dict.Count);
             Assert.Equal("5", dict["a"]);
+            Assert.Equal("2=3", dict["b"]);
             Assert.Equal("4", dict["c"]);
         }
 
@@ -149,9 +150,10 @@ namespace MediaApp.Tests
         }
 
         [Fact]
-        public void DeleteRemovesByFileNameWithItsCaptionAndLowersTheSectionCounter()
+        public void DeleteRemovesByFileNameWithItsFileCaptionAndSectionCount()
         {
             MyApp.isAA = true;
+            MyApp.pathToPicsDir = folder;
             StudyEnvironmentManager.AAliste.Add(new AblaufAbschnitt(1, 7));
             StudyEnvironmentManager.addMediaFile(folder, NewFile("a.jpg"), 7, 41, true, MediaType.Picture);
             StudyEnvironmentManager.addMediaFile(folder, NewFile("b.jpg"), 7, 41, true, MediaType.Picture);
@@ -159,6 +161,9 @@ namespace MediaApp.Tests
 
             Assert.True(StudyEnvironmentManager.deleteMediaFile("a.jpg", 7, 41, true, MediaType.Picture));
             Assert.False(StudyEnvironmentManager.deleteMediaFile("a.jpg", 7, 41, true, MediaType.Picture));
+
+            Assert.False(File.Exists(Path.Combine(folder, "a.jpg")));
+            Assert.True(File.Exists(Path.Combine(folder, "b.jpg")));
 
             Assert.Equal(new[] { "BildAA3-7-0002" }, StudyEnvironmentManager.attachmentsPairs.Keys.Select(k => k.ToString()));
             Assert.Equal(new[] { "BildtextAA3-7-0002" }, StudyEnvironmentManager.otherPairs.Keys);
