@@ -7,10 +7,10 @@ namespace Stubs
 {
     internal static class StandIn
     {
-        /// <summary>The number in the environment variable, read each time; 2 when unset.</summary>
-        public static int DeviceCount(string variable)
+        /// <summary>The number in the environment variable, read each time; the value of unset when unset.</summary>
+        public static int DeviceCount(string variable, int unset = 2)
         {
-            return int.TryParse(Environment.GetEnvironmentVariable(variable), out int count) ? Math.Max(count, 0) : 2;
+            return int.TryParse(Environment.GetEnvironmentVariable(variable), out int count) ? Math.Max(count, 0) : unset;
         }
 
         /// <summary>The program builds Windows paths with backslashes; a tool outside Mono needs '/'.</summary>

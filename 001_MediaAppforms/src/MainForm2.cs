@@ -832,12 +832,12 @@ namespace MediaApp.forms
             for (int i = 0; i < WaveIn.DeviceCount; i++)
             {
                 // A WaveIn product name is matched against the Core Audio friendly names by
-                // substring, because the WaveIn name can be a shortened form. The combo index
-                // therefore equals the WaveIn device number that setRecorder passes to
-                // BeginMonitoring.
+                // substring, because the WaveIn name can be a shortened form; without a match the
+                // product name itself is listed. The combo index therefore equals the WaveIn
+                // device number that setRecorder passes to BeginMonitoring.
                 var result = Array.FindAll<string>(faList.ToArray(), s => s.Contains(WaveIn.GetCapabilities(i).ProductName));
 
-                cBxAudioMicrophones.Items.Add(result[0]);
+                cBxAudioMicrophones.Items.Add(result.Length > 0 ? result[0] : WaveIn.GetCapabilities(i).ProductName);
             }
 
             // A saved index beyond the current device list falls back to 0. The stored value may
@@ -1623,6 +1623,7 @@ namespace MediaApp.forms
             pictureFilePath = pathToPicsDir + FileNameManager.NextName(MediaType.Picture);
             lblPicturePath.LinkVisited = false;
             lblPicturePath.Text = pictureFilePath;
+            pbSnapShot.Image?.Dispose();
             pbSnapShot.Image = null;
             pbSnapShot.Update();
         }
@@ -1740,8 +1741,10 @@ namespace MediaApp.forms
         private void prepareVideoDevices()
         {
             filters = new Filters();
-            // A capture is built from the first video and first audio device. The combo selections
-            // below may replace it through their change handlers.
+            // The capture of an earlier visit is released first. A capture is built from the first
+            // video and first audio device. The combo selections below may replace it through
+            // their change handlers.
+            capture?.Dispose();
             if (filters.VideoInputDevices.Count > 0 && filters.AudioInputDevices.Count > 0)
                 capture = new Capture(filters.VideoInputDevices[0], filters.AudioInputDevices[0]);
 
@@ -1822,7 +1825,7 @@ namespace MediaApp.forms
             capture.FrameSize = capture.VideoCaps.MaxFrameSize;
             capture.FrameRate = capture.VideoCaps.MaxFrameRate;
 
-            Console.WriteLine("chosen VideoCompressor: " + capture.VideoCompressor.Name + "(" + capture.FrameSize +
+            Console.WriteLine("chosen VideoCompressor: " + capture.VideoCompressor?.Name + "(" + capture.FrameSize +
                               ", " + capture.FrameRate + ")");
         }
 
@@ -1965,7 +1968,7 @@ namespace MediaApp.forms
                     inputFilePath = capture.Filename;
                 }
 
-                // The timer starts before capture.Start. If Start throws, the timer keeps running.
+                // The timer starts before capture.Start. If Start throws, the catch stops it again.
                 startTimerRecord();
                 capture.Start();
                 toggleControls(false);
@@ -1974,6 +1977,7 @@ namespace MediaApp.forms
             }
             catch (Exception ex)
             {
+                timerVideoRecord?.Stop();
                 Console.WriteLine(ex.Message + "\n" + ex);
                 Console.WriteLine(new StackTrace().GetFrame(1).GetMethod().Name);
                 throw;
@@ -2743,12 +2747,12 @@ namespace MediaApp.forms
                 LineAlignment = StringAlignment.Center
             })
             {
-                // The text is centred in the clip rectangle of this paint event.
+                // The text is centred on the whole button, whatever part of it is repainted.
                 e.Graphics.DrawString(
                     btn.Text,
                     btn.Font,
                     sbrush,
-                    e.ClipRectangle, 
+                    btn.ClientRectangle, 
                     sformat
                     );
             } 

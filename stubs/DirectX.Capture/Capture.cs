@@ -1,7 +1,8 @@
 // Stand-in for the DirectX.Capture library (DirectShow capture devices); these machines have none.
 // Only what MainForm2 uses. The cameras and microphones are as many as STANDIN_CAMERAS and
-// STANDIN_MICROPHONES say (2 when unset); a recording runs Debian's ffmpeg on its own test sources
-// (a test pattern and a tone) at real-time pace into the file.
+// STANDIN_MICROPHONES say (2 when unset), and the video compressors are the ffmpeg codecs that
+// STANDIN_VIDEO_COMPRESSORS lists (mpeg4,mjpeg when unset); a recording runs Debian's ffmpeg on its
+// own test sources (a test pattern and a tone) at real-time pace into the file.
 using System;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
@@ -26,10 +27,7 @@ namespace DirectX.Capture
     {
         public FilterCollection VideoInputDevices { get; } = new FilterCollection();
         public FilterCollection AudioInputDevices { get; } = new FilterCollection();
-        public FilterCollection VideoCompressors { get; } = new FilterCollection
-        {
-            new Filter("Stand-in MPEG-4 Compressor", "mpeg4"), new Filter("Stand-in MJPEG Compressor", "mjpeg")
-        };
+        public FilterCollection VideoCompressors { get; } = new FilterCollection();
         public FilterCollection AudioCompressors { get; } = new FilterCollection { new Filter("Stand-in PCM", "pcm_s16le") };
 
         public Filters()
@@ -38,6 +36,8 @@ namespace DirectX.Capture
                 VideoInputDevices.Add(new Filter("Stand-in camera " + (i + 1), "testsrc") { Number = i });
             for (int i = 0; i < StandIn.DeviceCount("STANDIN_MICROPHONES"); i++)
                 AudioInputDevices.Add(new Filter("Stand-in microphone " + (i + 1), "sine") { Number = i });
+            foreach (string codec in (Environment.GetEnvironmentVariable("STANDIN_VIDEO_COMPRESSORS") ?? "mpeg4,mjpeg").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                VideoCompressors.Add(new Filter("Stand-in " + codec.ToUpperInvariant() + " Compressor", codec));
         }
     }
 

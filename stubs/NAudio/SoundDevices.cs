@@ -1,8 +1,9 @@
 // Stand-in for the parts of NAudio that call winmm.dll and Windows Core Audio (WaveIn, WaveOut,
 // MMDeviceEnumerator); these machines have neither those libraries nor sound devices. The
 // microphones are as many as STANDIN_MICROPHONES says (2 when unset) and deliver a generated tone
-// at real-time pace; the speaker reads what it is given at playback speed and discards it. The rest
-// of NAudio is the real NAudio.Core package.
+// at real-time pace; Core Audio lists as many of them as STANDIN_CAPTURE_ENDPOINTS says (all when
+// unset). The speaker reads what it is given at playback speed and discards it. The rest of NAudio
+// is the real NAudio.Core package.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -177,7 +178,7 @@ namespace NAudio.CoreAudioApi
             if (dataFlow != DataFlow.Capture)
                 devices.Add(new MMDevice("Speakers (Stand-in speaker)"));
             if (dataFlow != DataFlow.Render)
-                for (int i = 0; i < WaveIn.DeviceCount; i++)
+                for (int i = 0; i < StandIn.DeviceCount("STANDIN_CAPTURE_ENDPOINTS", WaveIn.DeviceCount); i++)
                     devices.Add(new MMDevice("Microphone (" + WaveIn.GetCapabilities(i).ProductName + ")"));
             return devices;
         }

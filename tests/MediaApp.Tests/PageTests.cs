@@ -107,6 +107,48 @@ namespace MediaApp.Tests
         }
 
         [Fact]
+        public void VideoPageOpensWithoutAnMjpegCompressor()
+        {
+            Environment.SetEnvironmentVariable("STANDIN_VIDEO_COMPRESSORS", "mpeg4");
+            try
+            {
+                using (var run = new AppRun("Picture"))
+                {
+                    run.Call("prepareVideoDevices");
+                    run.Get<Button>("btnVideo").PerformClick();
+                    AppRun.Pump(300);
+
+                    Assert.True(run.Get<RoundCheckBox>("btnVideoRecord").Enabled);
+                    Assert.False(run.Get<Label>("lblNoVideo").Visible);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("STANDIN_VIDEO_COMPRESSORS", null);
+            }
+        }
+
+        [Fact]
+        public void AudioPageListsAMicrophoneThatCoreAudioDoesNotNameByItsOwnName()
+        {
+            Environment.SetEnvironmentVariable("STANDIN_CAPTURE_ENDPOINTS", "1");
+            try
+            {
+                using (var run = new AppRun("Audio"))
+                {
+                    Assert.Equal(new[] { "Microphone (Stand-in microphone 1)", "Stand-in microphone 2" },
+                        run.Get<ComboBox>("cBxAudioMicrophones").Items.Cast<string>());
+                    Assert.True(run.Get<RoundCheckBox>("btnAudioRecord").Enabled);
+                    Assert.False(run.Get<Label>("lblNoMicrophone").Visible);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("STANDIN_CAPTURE_ENDPOINTS", null);
+            }
+        }
+
+        [Fact]
         public void AudioPageTestsTheMicrophoneRecordsPlaysAndDeletes()
         {
             using (var run = new AppRun("Audio"))
