@@ -128,7 +128,7 @@ namespace bravaRen
             if (obj == null) return false;
 
             AttachmentKey p = obj as AttachmentKey;
-            if ((object)p == null) return false;
+            if (p == null) return false;
 
             return Equals(p);
         }

@@ -105,20 +105,20 @@ namespace bravaRen
             Marshal.Copy(cdsBuffer.lpData, buffer, 0, cdsBuffer.cbData);
             string receivedStr = Encoding.Default.GetString(buffer).TrimEnd();
 
-            string[] recievedParams = receivedStr.Split(new char[] { ';' });
+            string[] receivedParams = receivedStr.Split(new char[] { ';' });
             Console.WriteLine(">> received MSG receivedStr: " + receivedStr);
-            if (recievedParams.Length == 0)
+            if (receivedParams.Length == 0)
                 return;
-            switch (recievedParams[0])
+            switch (receivedParams[0])
             {
                 case "Environment":
                     envReceived = true;
                     // For example, cbData 40 and dataOffset 12 give 28 environment bytes.
-                    int envLenth = dataOffset >= 0 ? cdsBuffer.cbData - dataOffset : 0;
-                    if (envLenth > 0)
+                    int envLength = dataOffset >= 0 ? cdsBuffer.cbData - dataOffset : 0;
+                    if (envLength > 0)
                     {
-                        byte[] envBytes = new byte[envLenth];
-                        Array.Copy(buffer, dataOffset, envBytes, 0, envLenth);
+                        byte[] envBytes = new byte[envLength];
+                        Array.Copy(buffer, dataOffset, envBytes, 0, envLength);
                         StudyEnvironmentManager.Init(StudyEnvironmentManager.ParseEnvBytes(envBytes));
                     }
                     initView();
@@ -171,21 +171,21 @@ namespace bravaRen
                     break;
                 case "AANr":
                     // Ignored while recording. The command must carry AAID and AARef.
-                    if (isRecording || recievedParams.Length < 3)
+                    if (isRecording || receivedParams.Length < 3)
                         break;
-                    MyApp.AAID = recievedParams[1];
-                    MyApp.AARef = recievedParams[2];
+                    MyApp.AAID = receivedParams[1];
+                    MyApp.AARef = receivedParams[2];
                     setLabelAANumber();
                     // Rebuilds the audio file name with the new section number.
                     FileNameManager.Init(MyApp.studienName, MyApp.AAID, MyApp.isAA, MediaType.Audio);
                     initView();
                     break;
                 case "AAANzeige":
-                    if (recievedParams.Length < 3)
+                    if (receivedParams.Length < 3)
                         break;
                     // Both flags are compared without regard to case.
-                    MyApp.showAA = recievedParams[1].Equals("true", StringComparison.OrdinalIgnoreCase);
-                    MyApp.isSeitenNr = recievedParams[2].Equals("true", StringComparison.OrdinalIgnoreCase);
+                    MyApp.showAA = receivedParams[1].Equals("true", StringComparison.OrdinalIgnoreCase);
+                    MyApp.isSeitenNr = receivedParams[2].Equals("true", StringComparison.OrdinalIgnoreCase);
                     setLabelAANumberSeite();
                     break;
                 case "ACTIVATE":
@@ -266,7 +266,7 @@ namespace bravaRen
             IntPtr hwnd = FindWindowByCaption(IntPtr.Zero, LpWindowName);
             if (hwnd != IntPtr.Zero)
             {
-                int result = SendMessage(hwnd, WM_COPYDATA, IntPtr.Zero, ref copyDataStruct);
+                SendMessage(hwnd, WM_COPYDATA, IntPtr.Zero, ref copyDataStruct);
             }
             else
             {
@@ -304,7 +304,7 @@ namespace bravaRen
                 IntPtr hwnd = FindWindowByCaption(IntPtr.Zero, LpWindowName);
                 if (hwnd != IntPtr.Zero)
                 {
-                    int result = SendMessage(hwnd, WM_COPYDATA, IntPtr.Zero, ref copyDataStruct);
+                    SendMessage(hwnd, WM_COPYDATA, IntPtr.Zero, ref copyDataStruct);
                 }
                 else
                 {

@@ -52,11 +52,11 @@ namespace bravaRen
         /// <summary>
         /// Media types not listed fall back to the audio extension.
         /// </summary>
-        public static string NextName(MediaType isPic)
+        public static string NextName(MediaType mediaType)
         {
             counter++;
             string ext;
-            switch (isPic)
+            switch (mediaType)
             {
                 case MediaType.Video:
                     ext = vidExt;

@@ -60,11 +60,6 @@ namespace bravaRen
                     if (args != null && args.Length > 0)
                     {
                         argsReceived = true;
-                        string recivedPara = "\nargs are:\n";
-                        for (int i = 0; i < args.Length; i++)
-                        {
-                            recivedPara += "arg " + i + ": " + args[i] + "\n";
-                        }
                     } 
                     // Finds the first argument containing "true" or "false"; the positional values
                     // start there. Running past the end of args throws, which is caught below and
@@ -81,12 +76,12 @@ namespace bravaRen
                     if (args[division] != "true" && args[division] != "false")
                         return isUntersuchung;
                     // isExporter always mirrors isAA.
-                    isAA = (args[division] == "true") ? true : false;
+                    isAA = args[division] == "true";
                     isExporter = isAA ;
                     division++;
-                    showAA = (args[division] == "true") ? true : false;
+                    showAA = args[division] == "true";
                     division++;
-                    isSeitenNr = (args[division] == "true") ? true : false;
+                    isSeitenNr = args[division] == "true";
                     startView = getStartView(args[++division]);
                     AAID = args[++division];
                     AARef = args[++division];
@@ -103,7 +98,7 @@ namespace bravaRen
                     // The export directory is read only if one more argument follows.
                     if (++division < args.Length)
                     {
-                        exportDir = args[division].Replace('|', ' '); ;
+                        exportDir = args[division].Replace('|', ' ');
                         if (!exportDir.EndsWith("\\"))
                             exportDir += "\\";
                     }

@@ -29,8 +29,6 @@ namespace bravaRen
         {
             try
             {
-                string debugStr = string.Join(";", envValues.Select(kv => kv.Key + "=" + kv.Value));
-
                 // nur die Temp-File-Variante löschen, wenn man eben nicht in A&A ist!!!!!
                 if (MyApp.isAA == false)
                 {
@@ -514,10 +512,10 @@ namespace bravaRen
 
             return key;
         }
-        private static AttachmentKey.AttachmentKeyType getType(bool isAA, MediaType  meidaType)
+        private static AttachmentKey.AttachmentKeyType getType(bool isAA, MediaType  mediaType)
         {
             // Every media type other than Picture, audio and video included, becomes Doc or DocAA.
-            switch(meidaType)
+            switch(mediaType)
             {
                 case MediaType.Picture:
                     return isAA ? AttachmentKey.AttachmentKeyType.BildAA3 : AttachmentKey.AttachmentKeyType.Bild;
@@ -578,7 +576,7 @@ namespace bravaRen
 
             // For a 20480-byte "a.jpg" this gives "a.jpg?20480?", the form fetchFilename takes
             // apart.
-            return $"{fileName}?{fileSizeInBytes}?"; ;
+            return $"{fileName}?{fileSizeInBytes}?";
         }
         private static void parseAttachmentFile(string filePath)
         {

@@ -83,9 +83,9 @@ namespace bravaRen
         public static byte[] compressEnvironment(byte[] env)
         {
             Console.WriteLine(">>zlibManager bevor  compressData: " + ByteArrayToString(env));
-            byte[] decompBytes;
-            CompressData(env, out decompBytes);
-            return extendByteArray(decompBytes, env.Length);
+            byte[] compressedBytes;
+            CompressData(env, out compressedBytes);
+            return extendByteArray(compressedBytes, env.Length);
         }
 
         private static void testEncoding(byte[] byteTxt)
@@ -211,7 +211,7 @@ namespace bravaRen
         {
             byte[] buffer = new byte[2000];
             int len;
-            while ((len = input.Read(buffer, 0, 2000)) > 0)
+            while ((len = input.Read(buffer, 0, buffer.Length)) > 0)
             {
                 output.Write(buffer, 0, len);
             }
