@@ -91,7 +91,7 @@ namespace MediaApp.forms
         private string pathToDocsDir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\";
         private int videoLengthInSec;
         private int cBxAudioMicrophonesSelectedIndex = -1;
-        private int proccess;
+        private int progress;
         private int cBxPhotoCamerasIndex = -1;
         private int cBxPhotoResolutionsIndex = -1;
         private bool minTimeElapsed = true;
@@ -101,7 +101,7 @@ namespace MediaApp.forms
 
         private int cBxVideoMicrophonesIndex = -1;
         private BindingList<string> mediaFilesNames = new BindingList<string>();
-        private static readonly object _object = new object();
+        private static readonly object pagePreparationLock = new object();
 
         private bool VideoAvailable
         {
@@ -336,8 +336,6 @@ namespace MediaApp.forms
 
         private void initFirstStrings()
         {
-            var culture = Thread.CurrentThread.CurrentUICulture;
-            var culture2 = Thread.CurrentThread.CurrentCulture;
             error = Strings.info_Error;
             info_errCallingArgsTxt = Strings.info_errCallingArgsTxt;
             toolStripLabelWarning.Text = Strings.cnt_dataSynchronization;
@@ -395,8 +393,6 @@ namespace MediaApp.forms
 
             Button btn = (Button) sender;
             var index = Buttons.IndexOf(btn);
-
-            Buttons[tabControl1.SelectedIndex].Enabled = true;
 
             btn.Enabled = false;
 
@@ -525,28 +521,28 @@ namespace MediaApp.forms
             // prepare method throws, because it is reset outside the finally.
             IsSwitchingTab = true;
             // Page preparation runs under a static lock, so two preparations never overlap.
-            Monitor.Enter(_object);
+            Monitor.Enter(pagePreparationLock);
             try
             {
-                switch (tabControl1.SelectedIndex)
+                switch ((StartView) tabControl1.SelectedIndex)
                 {
-                    case 0: //Foto
+                    case StartView.Picture:
                         prepareFotoTab();
                         break;
-                    case 1: //Video
+                    case StartView.Video:
                         prepareVideoTab();
                         break;
-                    case 2: //Audio
+                    case StartView.Audio:
                         prepareAudioTab();
                         break;
-                    case 3: //List
+                    case StartView.List:
                         prepareListTab();
                         break;
                 }
             }
             finally
             {
-                Monitor.Exit(_object);
+                Monitor.Exit(pagePreparationLock);
                 // Pending messages are pumped after the lock is released, so the prepared page can
                 // repaint before the handler returns.
                 Application.DoEvents();
@@ -794,7 +790,7 @@ namespace MediaApp.forms
                     return;
                 }
 
-                initConrtols();
+                initControlsAudioTab();
 
 
                 if (!setRecorder())
@@ -809,7 +805,7 @@ namespace MediaApp.forms
             }
         }
 
-        private void initConrtols()
+        private void initControlsAudioTab()
         {
             lblAudioPath.Text = "";
             audioFilePath = "";
@@ -856,7 +852,6 @@ namespace MediaApp.forms
             // The control that started the action stays enabled so the same control can stop it.
             // Everything else follows the enable flag.
             btnDeleteAudio.Enabled = sender == btnDeleteAudio ? true : enable;
-            btnAudioRecord.Enabled = sender == btnAudioRecord ? true : enable;
             btnAudioRecord.Enabled = sender == btnAudioRecord ? true : enable;
             btnAudioPlay.Enabled = sender == btnAudioPlay ? true : enable;
             lblAudioPath.Enabled = enable;
@@ -1386,7 +1381,7 @@ namespace MediaApp.forms
             pbSnapShot.Update();
         }
 
-        private void startTimer()
+        private void startTimerChangeResolution()
         {
             timerChangeResolution = new Timer();
             timerChangeResolution.Interval = 1000;
@@ -1488,7 +1483,7 @@ namespace MediaApp.forms
                 setSettingsElement(cBxPhotoResolutions);
                 // Controls stay disabled until timerChangeResolution fires once, one second later.
                 enableFotoTabControls(false);
-                startTimer();
+                startTimerChangeResolution();
             }
             catch (Exception ex)
             {
@@ -1756,11 +1751,6 @@ namespace MediaApp.forms
 
             if (capture != null) capture.PreviewWindow = null;
 
-            if (capture != null)
-            {
-                Filter videoDevice = capture.VideoDevice;
-            }
-
             cBxVideoCameras.Items.Clear();
             // The combo index matches the index in filters.VideoInputDevices. The change handler
             // relies on this.
@@ -1777,11 +1767,6 @@ namespace MediaApp.forms
                     ? 0
                     : getSettingsElement(cBxVideoCameras);
                 cBxVideoCamerasIndex = cBxVideoCameras.SelectedIndex;
-            }
-
-            if (capture != null)
-            {
-                Filter audioDevice = capture.AudioDevice;
             }
 
             cBxVideoMicrophones.Items.Clear();
@@ -2036,8 +2021,7 @@ namespace MediaApp.forms
                     capture = null;
                 }
 
-                int num = cBxVideoCameras.SelectedIndex;
-                v = filters.VideoInputDevices[num];
+                v = filters.VideoInputDevices[cBxVideoCameras.SelectedIndex];
 
                 if (v != null || a != null)
                 {
@@ -2076,8 +2060,7 @@ namespace MediaApp.forms
                     capture = null;
                 }
 
-                int num = cBxVideoMicrophones.SelectedIndex;
-                a = filters.AudioInputDevices[num];
+                a = filters.AudioInputDevices[cBxVideoMicrophones.SelectedIndex];
 
                 if (v != null || a != null)
                 {
@@ -2179,7 +2162,7 @@ namespace MediaApp.forms
                     stopRecord();
                     btnVideoRecord.Image = Resources.media_record_64;
                     ongoingVideoRecording = false;
-                    Console.WriteLine(">>startVideoRecording: ongoingRecording = " + ongoingVideoRecording + " ;isConverting: " + isConverting);
+                    Console.WriteLine(">>stopVideoRecording: ongoingVideoRecording = " + ongoingVideoRecording + " ;isConverting: " + isConverting);
                 }
             }
             catch (Exception ex)
@@ -2315,12 +2298,12 @@ namespace MediaApp.forms
             {
                 // For example, 30 s processed of 120 s total gives 25. A zero total makes the
                 // division undefined.
-                proccess = (int) ((e.ProcessedDuration.TotalMilliseconds / e.TotalDuration.TotalMilliseconds) * 100);
+                progress = (int) ((e.ProcessedDuration.TotalMilliseconds / e.TotalDuration.TotalMilliseconds) * 100);
                 // Values at or above Maximum are not written, so the bar never receives an
                 // out-of-range value.
-                if (proccess < pbFileConversion.Maximum)
+                if (progress < pbFileConversion.Maximum)
                 {
-                    pbFileConversion.Value = proccess;
+                    pbFileConversion.Value = progress;
                 }
             }));
         }
@@ -2371,11 +2354,11 @@ namespace MediaApp.forms
         {
             timerVideoRecord = new Timer();
             timerVideoRecord.Interval = 1000;
-            timerVideoRecord.Tick += timer_Tick;
+            timerVideoRecord.Tick += timerVideoRecord_Tick;
             timerVideoRecord.Start();
         }
 
-        private void timer_Tick(object sender, EventArgs e)
+        private void timerVideoRecord_Tick(object sender, EventArgs e)
         {
             var driveInfo = new DriveInfo(Path.GetPathRoot(pathToDocsDir));
             // Free space on the documents drive is computed in units of 10^6 bytes.
@@ -2555,8 +2538,6 @@ namespace MediaApp.forms
 
         private void setLblSelectedFile()
         {
-            var index = lstBx.SelectedIndex;
-            var count = mediaFilesNames.Count;
             // An index outside the bound list leaves the label unchanged.
             if (lstBx.SelectedIndex < 0 || (lstBx.SelectedIndex + 1) > mediaFilesNames.Count)
             {
@@ -2609,14 +2590,14 @@ namespace MediaApp.forms
                 {
                     var fileName = Path.GetFileName(path);
                     MediaType? mediaType = null;
-                    var fileExtension = fileName.ToLower();
+                    var lowerCaseFileName = fileName.ToLower();
                     // The extension decides the media type for the registry delete. Any other
                     // extension leaves the type null, so nothing is deleted.
-                    if (fileExtension.EndsWith(".jpg") || fileExtension.EndsWith(".png"))
+                    if (lowerCaseFileName.EndsWith(".jpg") || lowerCaseFileName.EndsWith(".png"))
                         mediaType = MediaType.Picture;
-                    else if (fileExtension.EndsWith(".mp3") || fileExtension.EndsWith(".wav"))
+                    else if (lowerCaseFileName.EndsWith(".mp3") || lowerCaseFileName.EndsWith(".wav"))
                         mediaType = MediaType.Audio;
-                    else if (fileExtension.EndsWith(".mp4") || fileExtension.EndsWith(".avi"))
+                    else if (lowerCaseFileName.EndsWith(".mp4") || lowerCaseFileName.EndsWith(".avi"))
                         mediaType = MediaType.Video;
 
                     if (mediaType != null)
@@ -2627,7 +2608,7 @@ namespace MediaApp.forms
                         // succeeds.
                         if (sync)
                         {
-                            if (sync && File.Exists(path))
+                            if (File.Exists(path))
                             {
                                 File.Delete(path);
                             }
@@ -2703,9 +2684,7 @@ namespace MediaApp.forms
         private void openFile(string filePath)
         {
             if (string.IsNullOrEmpty(filePath)) return;
-            {
-                System.Diagnostics.Process.Start(filePath);
-            }
+            System.Diagnostics.Process.Start(filePath);
         }
 
         private void openFilePath(string filePath)
